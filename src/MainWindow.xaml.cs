@@ -44,8 +44,6 @@ namespace 零件输出IFC
             switch (_tpCode)
             {
                 case TypeCode.String:
-                    // Starts as "" rather than null, so callers testing the result for null never
-                    // see null from this path.
                     string surname = "";
                     modelObject.GetReportProperty(propertystr, ref surname);
                     propertyValue = surname;
@@ -95,8 +93,8 @@ namespace 零件输出IFC
                 {
                     System.IO.Directory.CreateDirectory(folderPath);
                 }
-                // The window is hidden during the export loop; if an exception is thrown before
-                // Show, the catch only reports the message and the window stays hidden.
+                // The window is hidden during the export loop; if an exception is thrown, the
+                // catch reports the message and shows the window again.
                 Hide();
                 var modelObjectSelector = new Tekla.Structures.Model.UI.ModelObjectSelector();
                 // Walks every assembly in the model; loose parts that are not returned as
@@ -126,10 +124,9 @@ namespace 零件输出IFC
                                 string surname = GetProperty<string>(part, "PART_POS");
                                 string surname1 = GetProperty<string>(part, "PROFILE");
                                 Console.WriteLine("截面：" + surname + "---------" + surname1.ToString());
-                                // GetProperty<string> returns "" when PART_POS is absent, so this
-                                // check does not skip parts without a position; such a part is
-                                // written to a file named only by the folder path plus "\".
-                                if (surname != null)
+                                // GetProperty<string> returns "" when PART_POS is absent, so a
+                                // part without a position is skipped.
+                                if (!String.IsNullOrEmpty(surname))
                                 {
                                     // Filter is a case-insensitive substring match on PROFILE,
                                     // e.g. filter "hw" matches "HW300*300*10*15". An empty filter
@@ -188,6 +185,7 @@ namespace 零件输出IFC
             }
             catch (Exception ex)
             {
+                Show();
                 MessageBox.Show(ex.Message);
             }
 
@@ -233,7 +231,7 @@ namespace 零件输出IFC
                                 string surname = GetProperty<string>(part, "PART_POS");
                                 string surname1 = GetProperty<string>(part, "PROFILE");
                                 Console.WriteLine("截面：" + surname + "---------" + surname1.ToString());
-                                if (surname != null)
+                                if (!String.IsNullOrEmpty(surname))
                                 {
                                     if (String.IsNullOrEmpty(contentPro.Text) || (!String.IsNullOrEmpty(contentPro.Text) && surname1.ToLower().Contains(contentPro.Text.ToLower())))
                                     {
@@ -274,7 +272,7 @@ namespace 零件输出IFC
                         string surname = GetProperty<string>(part, "PART_POS");
                         string surname1 = GetProperty<string>(part, "PROFILE");
                         Console.WriteLine("截面：" + surname + "---------" + surname1.ToString());
-                        if (surname != null)
+                        if (!String.IsNullOrEmpty(surname))
                         {
                             if (String.IsNullOrEmpty(contentPro.Text) || (!String.IsNullOrEmpty(contentPro.Text) && surname1.ToLower().Contains(contentPro.Text.ToLower())))
                             {
@@ -310,7 +308,7 @@ namespace 零件输出IFC
                     }
                 }
                 // Reached only when the loop finishes; on an exception the catch writes to the
-                // console only and the window is not shown again.
+                // console and shows the window again.
                 Console.WriteLine("输出完成！！！");
                 Show();
             }
@@ -319,6 +317,7 @@ namespace 零件输出IFC
                 // InnerException is concatenated first and may be null, in which case only the
                 // message text is written.
                 Console.WriteLine(ex.InnerException + ex.Message);
+                Show();
             }
         }
     }
