@@ -308,7 +308,7 @@ namespace 零件输出IFC
                     }
                 }
                 // Reached only when the loop finishes; on an exception the catch writes to the
-                // console and shows the window again.
+                // console, shows the window again and reports the message.
                 Console.WriteLine("输出完成！！！");
                 Show();
             }
@@ -318,6 +318,7 @@ namespace 零件输出IFC
                 // message text is written.
                 Console.WriteLine(ex.InnerException + ex.Message);
                 Show();
+                MessageBox.Show(ex.Message);
             }
         }
     }
