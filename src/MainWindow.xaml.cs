@@ -40,23 +40,22 @@ namespace 零件输出IFC
 
             // 使用 switch 根据 T 的类型动态选择不同的属性
            
-            var _tpCode = Type.GetTypeCode(typeof(T));
-            switch (_tpCode)
+            switch (Type.GetTypeCode(typeof(T)))
             {
                 case TypeCode.String:
-                    string surname = "";
-                    modelObject.GetReportProperty(propertystr, ref surname);
-                    propertyValue = surname;
+                    string stringValue = "";
+                    modelObject.GetReportProperty(propertystr, ref stringValue);
+                    propertyValue = stringValue;
                     break;
                 case TypeCode.Int32:
-                    int age = 0;
-                    modelObject.GetReportProperty(propertystr, ref age);
-                    propertyValue = age;
+                    int intValue = 0;
+                    modelObject.GetReportProperty(propertystr, ref intValue);
+                    propertyValue = intValue;
                     break;
                 case TypeCode.Double:
-                    double weight = 0.0;
-                    modelObject.GetReportProperty(propertystr, ref weight);
-                    propertyValue = weight;
+                    double doubleValue = 0.0;
+                    modelObject.GetReportProperty(propertystr, ref doubleValue);
+                    propertyValue = doubleValue;
                     break;
                 default:
                     throw new ArgumentException("Unsupported type parameter.");
