@@ -120,17 +120,17 @@ namespace 零件输出IFC
                             if (part_1 is Tekla.Structures.Model.Part)
                             {
                                 part = (Tekla.Structures.Model.Part)part_1;
-                                string surname = GetProperty<string>(part, "PART_POS");
-                                string surname1 = GetProperty<string>(part, "PROFILE");
-                                Console.WriteLine("截面：" + surname + "---------" + surname1.ToString());
+                                string partPosition = GetProperty<string>(part, "PART_POS");
+                                string profile = GetProperty<string>(part, "PROFILE");
+                                Console.WriteLine("截面：" + partPosition + "---------" + profile.ToString());
                                 // GetProperty<string> returns "" when PART_POS is absent, so a
                                 // part without a position is skipped.
-                                if (!String.IsNullOrEmpty(surname))
+                                if (!String.IsNullOrEmpty(partPosition))
                                 {
                                     // Filter is a case-insensitive substring match on PROFILE,
                                     // e.g. filter "hw" matches "HW300*300*10*15". An empty filter
                                     // exports every part.
-                                    if (String.IsNullOrEmpty(contentPro.Text) || (!String.IsNullOrEmpty(contentPro.Text) && surname1.ToLower().Contains(contentPro.Text.ToLower())))
+                                    if (String.IsNullOrEmpty(contentPro.Text) || (!String.IsNullOrEmpty(contentPro.Text) && profile.ToLower().Contains(contentPro.Text.ToLower())))
                                     {
                                         // ExportIFC exports the current selection, so the
                                         // selection must be set to exactly this one part before
@@ -152,7 +152,7 @@ namespace 零件输出IFC
                                         // File name is the part position alone, so every part
                                         // sharing a position maps to the same file and the last
                                         // one exported wins.
-                                        component.SetAttribute("OutputFile", folderPath + @"\" + surname);
+                                        component.SetAttribute("OutputFile", folderPath + @"\" + partPosition);
                                         component.SetAttribute("Format", 0);
                                         component.SetAttribute("ExportType", 2);//模型导出
                                         component.SetAttribute("CreateAll", 0);
@@ -227,12 +227,12 @@ namespace 零件输出IFC
                             if (part_1 is Tekla.Structures.Model.Part)
                             {
                                 part = (Tekla.Structures.Model.Part)part_1;
-                                string surname = GetProperty<string>(part, "PART_POS");
-                                string surname1 = GetProperty<string>(part, "PROFILE");
-                                Console.WriteLine("截面：" + surname + "---------" + surname1.ToString());
-                                if (!String.IsNullOrEmpty(surname))
+                                string partPosition = GetProperty<string>(part, "PART_POS");
+                                string profile = GetProperty<string>(part, "PROFILE");
+                                Console.WriteLine("截面：" + partPosition + "---------" + profile.ToString());
+                                if (!String.IsNullOrEmpty(partPosition))
                                 {
-                                    if (String.IsNullOrEmpty(contentPro.Text) || (!String.IsNullOrEmpty(contentPro.Text) && surname1.ToLower().Contains(contentPro.Text.ToLower())))
+                                    if (String.IsNullOrEmpty(contentPro.Text) || (!String.IsNullOrEmpty(contentPro.Text) && profile.ToLower().Contains(contentPro.Text.ToLower())))
                                     {
                                         modelObjectSelector.Select(new ArrayList() { part_1 });
 
@@ -243,7 +243,7 @@ namespace 零件输出IFC
                                         component.Name = "ExportIFC";
                                         component.Number = -100000;
 
-                                        component.SetAttribute("OutputFile", folderPath + @"\" + surname);
+                                        component.SetAttribute("OutputFile", folderPath + @"\" + partPosition);
                                         component.SetAttribute("Format", 0);
                                         component.SetAttribute("ExportType", 2);//模型导出
                                         component.SetAttribute("CreateAll", 0);
@@ -268,12 +268,12 @@ namespace 零件输出IFC
                     }
                     else if(modelobjEnum.Current is Tekla.Structures.Model.Part part)
                     {
-                        string surname = GetProperty<string>(part, "PART_POS");
-                        string surname1 = GetProperty<string>(part, "PROFILE");
-                        Console.WriteLine("截面：" + surname + "---------" + surname1.ToString());
-                        if (!String.IsNullOrEmpty(surname))
+                        string partPosition = GetProperty<string>(part, "PART_POS");
+                        string profile = GetProperty<string>(part, "PROFILE");
+                        Console.WriteLine("截面：" + partPosition + "---------" + profile.ToString());
+                        if (!String.IsNullOrEmpty(partPosition))
                         {
-                            if (String.IsNullOrEmpty(contentPro.Text) || (!String.IsNullOrEmpty(contentPro.Text) && surname1.ToLower().Contains(contentPro.Text.ToLower())))
+                            if (String.IsNullOrEmpty(contentPro.Text) || (!String.IsNullOrEmpty(contentPro.Text) && profile.ToLower().Contains(contentPro.Text.ToLower())))
                             {
                                 modelObjectSelector.Select(new ArrayList() { part });
 
@@ -284,7 +284,7 @@ namespace 零件输出IFC
                                 component.Name = "ExportIFC";
                                 component.Number = -100000;
 
-                                component.SetAttribute("OutputFile", folderPath + @"\" + surname);
+                                component.SetAttribute("OutputFile", folderPath + @"\" + partPosition);
                                 component.SetAttribute("Format", 0);
                                 component.SetAttribute("ExportType", 2);//模型导出
                                 component.SetAttribute("CreateAll", 0);
