@@ -113,13 +113,11 @@ namespace 零件输出IFC
                         // secondary's file is written last and replaces it.
                         partsToProcess.Add(mainPart);
                         partsToProcess.AddRange(secondaries);
-                        Tekla.Structures.Model.Part part = null;
                         // 遍历所有零件
-                        foreach (var part_1 in partsToProcess)
+                        foreach (var partObject in partsToProcess)
                         {
-                            if (part_1 is Tekla.Structures.Model.Part)
+                            if (partObject is Tekla.Structures.Model.Part part)
                             {
-                                part = (Tekla.Structures.Model.Part)part_1;
                                 string partPosition = GetProperty<string>(part, "PART_POS");
                                 string profile = GetProperty<string>(part, "PROFILE");
                                 Console.WriteLine("截面：" + partPosition + "---------" + profile.ToString());
@@ -135,7 +133,7 @@ namespace 零件输出IFC
                                         // ExportIFC exports the current selection, so the
                                         // selection must be set to exactly this one part before
                                         // the component is inserted.
-                                        modelObjectSelector.Select(new ArrayList() { part_1 });
+                                        modelObjectSelector.Select(new ArrayList() { part });
 
                                         ComponentInput componentInput = new ComponentInput();
                                         componentInput.AddOneInputPosition(new Point(0, 0, 0));
@@ -220,13 +218,11 @@ namespace 零件输出IFC
                         ArrayList partsToProcess = new ArrayList();
                         partsToProcess.Add(mainPart);
                         partsToProcess.AddRange(secondaries);
-                        Tekla.Structures.Model.Part part = null;
                         // 遍历所有零件
-                        foreach (var part_1 in partsToProcess)
+                        foreach (var partObject in partsToProcess)
                         {
-                            if (part_1 is Tekla.Structures.Model.Part)
+                            if (partObject is Tekla.Structures.Model.Part part)
                             {
-                                part = (Tekla.Structures.Model.Part)part_1;
                                 string partPosition = GetProperty<string>(part, "PART_POS");
                                 string profile = GetProperty<string>(part, "PROFILE");
                                 Console.WriteLine("截面：" + partPosition + "---------" + profile.ToString());
@@ -234,7 +230,7 @@ namespace 零件输出IFC
                                 {
                                     if (String.IsNullOrEmpty(contentPro.Text) || (!String.IsNullOrEmpty(contentPro.Text) && profile.ToLower().Contains(contentPro.Text.ToLower())))
                                     {
-                                        modelObjectSelector.Select(new ArrayList() { part_1 });
+                                        modelObjectSelector.Select(new ArrayList() { part });
 
                                         ComponentInput componentInput = new ComponentInput();
                                         componentInput.AddOneInputPosition(new Point(0, 0, 0));
